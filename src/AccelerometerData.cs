@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Microsoft.Devices.Sensors;
 using Microsoft.Xna.Framework;
-using System.Windows.Threading;
 using System.IO.IsolatedStorage;
 
 namespace SantaLander

@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -59,7 +58,7 @@ namespace SantaLander
                 }
                 velocity.Y *= -0.3f;
             }
-            if (topLeft.X > w && velocity.X >= 0)
+            if (topLeft.X + texture.Width > w && velocity.X >= 0)
             {
                 velocity.X *= -0.3f;
             }
