@@ -139,9 +139,6 @@ namespace SantaLander
         {
             if (!this.disposed)
             {
-                if (disposing)
-                    accel.Dispose();
-
                 if (accelActive)
                 {
                     try
@@ -155,6 +152,9 @@ namespace SantaLander
                         MessageBox.Show(msg);
                     }
                 }
+
+                if (disposing)
+                    accel.Dispose();
 
                 disposed = true;
 

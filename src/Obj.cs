@@ -58,7 +58,7 @@ namespace SantaLander
                 }
                 velocity.Y *= -0.3f;
             }
-            if (topLeft.X + texture.Width > w && velocity.X >= 0)
+            if ((topLeft.X + texture.Width > w && velocity.X >= 0) || (topLeft.X < 0 && velocity.X <= 0))
             {
                 velocity.X *= -0.3f;
             }

@@ -15,6 +15,7 @@ namespace Microsoft.Devices.Sensors
         public static bool IsSupported = true;
 
         private Timer timer;
+        private bool disposed;
 
         public event EventHandler<SensorReadingEventArgs<AccelerometerReading>> CurrentValueChanged;
 
@@ -27,6 +28,8 @@ namespace Microsoft.Devices.Sensors
 
         public void Stop()
         {
+            if (disposed)
+                throw new ObjectDisposedException("Accelerometer");
             if (timer != null)
                 timer.Dispose();
             timer = null;
@@ -34,7 +37,9 @@ namespace Microsoft.Devices.Sensors
 
         public void Dispose()
         {
-            Stop();
+            if (!disposed)
+                Stop();
+            disposed = true;
         }
 
         private void Tick(object state)

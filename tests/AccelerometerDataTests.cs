@@ -17,15 +17,19 @@ public class AccelerometerDataTests
     }
 
     [Fact]
-    public void AReadingReachesXYAndZ()
+    public void AReadingReachesXYAndZUntilDisposed()
     {
         Accelerometer.Reading = new Vector3(0.1f, -0.2f, -0.9f);
-        using (var data = new AccelerometerData())
+        var data = new AccelerometerData();
+        using (data)
         {
             Until(() => data.Z == -0.9f);
             Assert.Equal(0.1f, data.X);
             Assert.Equal(-0.2f, data.Y);
         }
+        Accelerometer.Reading = Vector3.Zero;
+        Thread.Sleep(100);
+        Assert.Equal(0.1f, data.X);
     }
 
     [Fact]

@@ -47,7 +47,7 @@ public class GameTests
     }
 
     [Fact]
-    public void SleighBouncesCrashesAndDrifts()
+    public void SleighBouncesOffEachEdgeCrashesAndDrifts()
     {
         using (var game = new Game1())
         {
@@ -66,6 +66,7 @@ public class GameTests
             Assert.False(step(100, 449, 0, 4, 0).active);
             Assert.Equal(0.6f, step(100, -1, 0, -2, 0).velocity.Y, 4);
             Assert.Equal(-0.6f, step(737, 100, 2, 0, 0).velocity.X, 4);
+            Assert.Equal(0.6f, step(-1, 100, -2, 0, 0).velocity.X, 4);
             Assert.Equal(new Vector2(100.4f, 100), step(100, 100, 0, 0, 1).topLeft);
         }
     }
