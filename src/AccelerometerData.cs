@@ -83,9 +83,9 @@ namespace SantaLander
         /// <param name="e">The event data.</param>
         public void accel_CurrentValueChanged(object sender, SensorReadingEventArgs<AccelerometerReading> e)
         {
-                vector.X =  (float)e.SensorReading.Acceleration.X;
-                vector.Y = (float)e.SensorReading.Acceleration.Y;
-                vector.Z =  (float)e.SensorReading.Acceleration.Z;
+                vector.X = e.SensorReading.Acceleration.X;
+                vector.Y = e.SensorReading.Acceleration.Y;
+                vector.Z = e.SensorReading.Acceleration.Z;
 
         }
 
