@@ -16,10 +16,10 @@ namespace SantaLander
         public float scale;
         public float rotation;
 
-        public Img(Texture2D texture, Vector2 center, float scale)
+        public Img(Texture2D texture, Vector2 topLeft, float scale)
         {
             this.texture = texture;
-            this.topLeft = new Vector2(center.X, center.Y);
+            this.topLeft = new Vector2(topLeft.X, topLeft.Y);
             this.rotation = 0f;
             this.scale = scale;
             this.tint = Color.White;

@@ -22,12 +22,12 @@ namespace SantaLander
         private Vector2 acceleration = new Vector2(0, 0);
         public float rotation;
 
-        public Obj(Texture2D texture, Vector2 center, Vector2 velocity, float scale)
+        public Obj(Texture2D texture, Vector2 topLeft, Vector2 velocity, float scale)
 	    {
             colorData = new Color[texture.Width * texture.Height];
             texture.GetData(colorData);
             this.texture = texture;
-            this.topLeft = new Vector2(center.X, center.Y);
+            this.topLeft = new Vector2(topLeft.X, topLeft.Y);
             this.velocity = velocity;
             this.rotation = 0f;
             this.scale = scale;
